@@ -1,0 +1,15 @@
+namespace Microsoft.Crm.Callout.Opportunity.crmservice {
+    using System.Xml.Serialization;
+    
+    
+    /// <summary>
+    /// XmlSerializer writes the member name, so the implicit values 0 and 1 matter only in code.
+    /// </summary>
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://schemas.microsoft.com/crm/2006/WebServices")]
+    public enum AccountState {
+        
+        Active,
+        
+        Inactive,
+    }
+}
