@@ -11,7 +11,8 @@ using Microsoft.Win32;
 using System.Runtime.InteropServices;
 using MSXML2;
 using Microsoft.AnalysisServices;
-using Scheduler.crmservice;
+using Microsoft.Crm.Callout.Opportunity.crmservice;
+using crmservice = Microsoft.Crm.Callout.Opportunity.crmservice;
 
 namespace Scheduler
 {

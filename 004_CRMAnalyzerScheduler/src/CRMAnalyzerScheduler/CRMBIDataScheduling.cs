@@ -6,7 +6,7 @@ using System.Xml;
 using System.IO;
 using System.Security.Cryptography.X509Certificates;
 using System.Configuration.Assemblies;
-using CRMAnalyzerScheduler.crmservice;
+using Microsoft.Crm.Callout.Opportunity.crmservice;
 
 namespace CRMAnalyzerScheduler
 {

@@ -118,7 +118,7 @@ namespace CRMAnalyzerScheduler
                 Server server = new Server();
                 Database db = new Database();
                 Text += "Started populating data from mining models into CRM database:" + DateTime.Now + "\r\n";
-                CRMBIDataScheduling bidatascheduling = new CRMBIDataScheduling();
+                Scheduler.CRMBIDataScheduling bidatascheduling = new Scheduler.CRMBIDataScheduling();
                 // process forecast data
                 try
                 {
@@ -179,6 +179,7 @@ namespace CRMAnalyzerScheduler
                 w.WriteLine(Text);
                 w.Flush();
                 w.Close();
+                Text = "";
             }
         }
     }

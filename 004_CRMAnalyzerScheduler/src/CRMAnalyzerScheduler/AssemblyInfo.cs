@@ -1,0 +1,4 @@
+using System.Runtime.CompilerServices;
+
+// The tests reach Scheduler.CRMBIDataScheduling, which is internal.
+[assembly: InternalsVisibleTo("Security.Tests")]
