@@ -222,8 +222,6 @@ public class SchedulerTests
 		Assert.Empty(m_Fixture.Records("*"));
 	}
 
-	// Both cases in one Fact: under Mono, an xunit Theory leaves the test domain's appSettings empty
-	// for the tests after it.
 	[Fact]
 	public void NullAndRealCredentials_BothReachTheReportServer()
 	{

@@ -35,20 +35,18 @@ namespace SECURITY.Tests
             Seed(db);
             Process sql = StartSqlServer(db);
             string folder = Environment.CurrentDirectory;
-            string server = ConfigurationManager.AppSettings["AnalysisServer"];
+            // Security.exe runs in a process of its own; here its code gets an application domain of its
+            // own with the tests' settings. Under Mono, a domain that has used a web service client (the
+            // scheduler's and the callout's tests) reads its appSettings from an absent web.config.
+            AppDomain domain = AppDomain.CreateDomain("Security.exe", null, AppDomain.CurrentDomain.SetupInformation);
             try
             {
                 // Security.exe runs from bin/, where its entity XML and the server file are.
                 Environment.CurrentDirectory = Bin;
-                File.Copy(Path.Combine(Root, "stubs", "AnalysisServices", "AnalysisServer.xml"), server, true);
-                using (Security first = new Security())
-                    Assert.True(first.SecurityMigration());
-                // A second run replaces the roles and permissions rather than adding more.
-                using (Security second = new Security())
-                    Assert.True(second.SecurityMigration());
+                domain.DoCallBack(MigrateTwice);
 
                 XmlDocument file = new XmlDocument();
-                file.Load(server);
+                file.Load((string)domain.GetData("AnalysisServer"));
                 string[] roles = { "Basil Basic", "Dora Deep", "Gil Global", "Lena Local", "Nora None", "Sid Sum" };
                 Assert.Equal(roles, file.SelectNodes("//Role").Cast<XmlElement>().Select(role => role.GetAttribute("Name")).OrderBy(name => name));
                 Assert.Equal(roles.Length, file.SelectNodes("//Cube/CubePermission").Count);
@@ -70,11 +68,27 @@ namespace SECURITY.Tests
             }
             finally
             {
+                string server = (string)domain.GetData("AnalysisServer");
+                AppDomain.Unload(domain);
                 sql.Kill();
-                File.Delete(server);
+                if (server != null)
+                    File.Delete(server);
                 Environment.CurrentDirectory = folder;
                 File.Delete(db);
             }
+        }
+
+        // Copies the sample server file to the one that the settings name, and runs the migration twice:
+        // a second run replaces the roles and permissions rather than adding more.
+        static void MigrateTwice()
+        {
+            string server = ConfigurationManager.AppSettings["AnalysisServer"];
+            File.Copy(Path.Combine(Root, "stubs", "AnalysisServices", "AnalysisServer.xml"), server, true);
+            AppDomain.CurrentDomain.SetData("AnalysisServer", Path.GetFullPath(server));
+            using (Security first = new Security())
+                Assert.True(first.SecurityMigration());
+            using (Security second = new Security())
+                Assert.True(second.SecurityMigration());
         }
 
         [Fact]
