@@ -67,6 +67,16 @@ public class CalloutTests : IDisposable
 	}
 
 	[Fact]
+	public void NoServerUrlInTheRegistry_FallsBackToTheLocalCrmServer()
+	{
+		m_Fixture.SetRegistryValue("ServerUrl", null);
+
+		new UpdateOpportunityCloseProbability().PostCreate(new CalloutUserContext(), new CalloutEntityContext(3, new Guid(OpportunityId)), PostImage("5000"));
+
+		Assert.Equal("64", Opportunity()["closeprobability"]);
+	}
+
+	[Fact]
 	public void AnotherEntityOrNoReportRow_LeavesTheOpportunityUnchanged()
 	{
 		new UpdateOpportunityCloseProbability().PostCreate(new CalloutUserContext(), new CalloutEntityContext(4, new Guid(OpportunityId)), PostImage("5000"));

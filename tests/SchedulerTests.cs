@@ -170,18 +170,22 @@ public class SchedulerTests
 	}
 
 	[Fact]
-	public void SecondRun_UpdatesServiceAndCaseRecords_AndSalesRowFindsItsRecord()
+	public void SecondRun_UpdatesEachRecordWithItsRowsNewValue()
 	{
 		RunImport();
 		string salesId = Only(m_Fixture.Records("new_salesforecast"), "new_salesforecastproductid", "Bike")["new_salesforecastid"];
 		string repairId = Only(m_Fixture.Records("new_servicevolumeforecast"), "new_servicevolforecastactivitytype", "Repair")["new_servicevolumeforecastid"];
 		string problemId = Only(m_Fixture.Records("new_casevolumeforecast"), "new_casevolumeforecastcasetypes", "Problem")["new_casevolumeforecastid"];
+		m_Fixture.WriteReport("SalesForecast_DM",
+			"<Detail City_Product_Id=\"Seattle||Bike\" Expression__TIME=\"2008-01-15T00:00:00\" Expression_Sales_Value=\"1500\" />",
+			"<Detail City_Product_Id=\"Redmond||Helmet\" Expression__TIME=\"2008-02-01T00:00:00\" Expression_Sales_Value=\"99.5\" />");
 		WriteVolumeReports("20", "45");
 
 		RunImport();
 
 		Assert.Equal(2, m_Fixture.Records("new_salesforecast").Count);
-		Assert.Equal(salesId, Only(m_Fixture.Records("new_salesforecast"), "new_salesforecastproductid", "Bike")["new_salesforecastid"]);
+		Dictionary<string, string> bike = Only(m_Fixture.Records("new_salesforecast"), "new_salesforecastid", salesId);
+		Assert.Equal("1500", bike["new_salesforecastvalue"]);
 		Assert.Equal(2, m_Fixture.Records("new_servicevolumeforecast").Count);
 		Dictionary<string, string> repair = Only(m_Fixture.Records("new_servicevolumeforecast"), "new_servicevolumeforecastid", repairId);
 		Assert.Equal("20", repair["new_servicevolforecastnoofactivities"]);

@@ -50,6 +50,9 @@ namespace SECURITY.Tests
                 string[] roles = { "Basil Basic", "Dora Deep", "Gil Global", "Lena Local", "Nora None", "Sid Sum" };
                 Assert.Equal(roles, file.SelectNodes("//Role").Cast<XmlElement>().Select(role => role.GetAttribute("Name")).OrderBy(name => name));
                 Assert.Equal(roles.Length, file.SelectNodes("//Cube/CubePermission").Count);
+                // Each role's one member is its own user's domain account.
+                Assert.Equal(roles.Select(name => "EXAMPLE\\" + name.Split(' ')[0]),
+                    roles.Select(name => ((XmlElement)Assert.Single(file.SelectNodes("//Role[@Name='" + name + "']/RoleMember").Cast<XmlNode>())).GetAttribute("Name")));
 
                 // Products are read by their creator only, shares aside.
                 AssertSet(file, "Product", "Basil Basic", "AllowedSet", P1);

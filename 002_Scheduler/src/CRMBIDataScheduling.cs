@@ -78,7 +78,6 @@ namespace Scheduler
 						if (userName == "null" && passWord == "null")
 						{
 							request.open("GET", m_ReportServerUrl, false, null, null);
-							request.open("GET", m_ReportServerUrl, false, domainName + "\\" + userName, null);
 						}
 						if (userName != "null" && passWord != "null")
 						{
@@ -142,9 +141,8 @@ namespace Scheduler
 				productCondition.Operator = ConditionOperator.Equal;
 				productCondition.Values = new string[] { salesForeCastEntityid };
 
-				// Values are rounded to 4 decimals before they are used in the query and the
-				// stored record. For example "12.345678" becomes "12.3457", so later runs compare
-				// equal to what was saved. Parsing uses the current culture.
+				// Values are rounded to 4 decimals before they are stored. For example
+				// "12.345678" becomes "12.3457". Parsing uses the current culture.
 				if (expressionSalesValue != "")
 				{
 					expressionSalesValue = decimal.Round(decimal.Parse(expressionSalesValue), 4).ToString();
@@ -179,10 +177,9 @@ namespace Scheduler
 
 				FilterExpression filter = new FilterExpression();
 				filter.FilterOperator = LogicalOperator.And;
-				// A record matches only when product, value, time and city are all equal. A
-				// changed forecast value therefore finds no match and produces a new record rather
-				// than updating the old one.
-				filter.Conditions = new ConditionExpression[] { productCondition, valueCondition, timeCondition, cityCondition };
+				// A record matches when product, time and city are equal, so a changed forecast
+				// value updates the record that holds the old one.
+				filter.Conditions = new ConditionExpression[] { productCondition, timeCondition, cityCondition };
 
 				QueryExpression query = new QueryExpression();
 				query.EntityName = EntityName.new_salesforecast.ToString();
@@ -268,8 +265,9 @@ namespace Scheduler
 								// order of CreateSalesForeCastRecords.
 								CreateSalesForeCastRecords(idParts[2], idParts[0], forecastTime, salesValue);
 							}
-							catch (Exception)
+							catch (Exception ex)
 							{
+								m_ErrorMessage = ex.Message;
 							}
 						}
 					}
@@ -305,7 +303,6 @@ namespace Scheduler
 						if (userName == "null" && passWord == "null")
 						{
 							request.open("GET", m_ReportServerUrl, false, null, null);
-							request.open("GET", m_ReportServerUrl, false, domainName + "\\" + userName, null);
 						}
 						if (userName != "null" && passWord != "null")
 						{
@@ -451,8 +448,9 @@ namespace Scheduler
 								activityCount = reader.GetAttribute("Expression_No_Of_Service_Activities").ToString();
 								CreateServiceVolumeForeCastRecords(activityType, forecastTime, activityCount);
 							}
-							catch (Exception)
+							catch (Exception ex)
 							{
+								m_ErrorMessage = ex.Message;
 							}
 						}
 					}
@@ -488,7 +486,6 @@ namespace Scheduler
 						if (userName == "null" && passWord == "null")
 						{
 							request.open("GET", m_ReportServerUrl, false, null, null);
-							request.open("GET", m_ReportServerUrl, false, domainName + "\\" + userName, null);
 						}
 						if (userName != "null" && passWord != "null")
 						{
@@ -632,8 +629,9 @@ namespace Scheduler
 								caseCount = reader.GetAttribute("Expression_No_OF_Cases").ToString();
 								CreateCaseVolumeForeCastRecords(caseType, forecastTime, caseCount);
 							}
-							catch (Exception)
+							catch (Exception ex)
 							{
+								m_ErrorMessage = ex.Message;
 							}
 						}
 					}

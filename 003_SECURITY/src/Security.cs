@@ -60,6 +60,8 @@ namespace SECURITY
             else
             {
                 MessageBox.Show("Error in creating Roles", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly);
+                // A failing exit code tells the scheduler service that no roles were created.
+                Environment.ExitCode = 1;
                 Application.Exit();
             }
 
@@ -159,7 +161,6 @@ namespace SECURITY
 			try
 			{
 				DB.Roles.Remove(DB.Roles.GetByName(roleName).ID); 
-				DB.Roles.Clear();
 			}
 			catch
 			{
@@ -167,7 +168,7 @@ namespace SECURITY
 
 			// The role must be saved to the server before permissions refer to its ID.
 			NewRole = DB.Roles.Add(roleName); 
-            NewRole.Members.Add(new Microsoft.AnalysisServices.RoleMember("exampledomain\\role.member"));
+            NewRole.Members.Add(new Microsoft.AnalysisServices.RoleMember(domainName));
 			NewRole.Update();
 
 			// Database read and read-definition access are needed before any data source, cube or

@@ -31,7 +31,7 @@ namespace Microsoft.Crm.Callout.Opportunity
 		#region Private Methods
 		/// <summary>
 		/// Reads ServerUrl under HKLM\SOFTWARE\Microsoft\MSCRM. Callers append "/2006/...asmx" to
-		/// the result directly.
+		/// the result directly. A missing key or value throws, so the caller can fall back.
 		/// </summary>
 		private static string PrivateGetCrmServerURL()
 		{
@@ -45,9 +45,9 @@ namespace Microsoft.Crm.Callout.Opportunity
 				rk.Close();
 				return objValue.ToString();
 			}
-			catch(Exception ex)
+			catch(Exception)
 			{
-				return ex.ToString();
+				throw;
 			}
 		}
 		#endregion

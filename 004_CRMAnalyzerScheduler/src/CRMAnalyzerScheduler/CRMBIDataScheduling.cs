@@ -129,10 +129,8 @@ namespace CRMAnalyzerScheduler
 
 
 		/// <summary>
-		/// Looks for a record that matches product, value, time and city exactly, updates every
-		/// match, and creates a record only when nothing matched. Because the value is part of the
-		/// match, a row whose forecast value changed finds no match and adds a new record instead
-		/// of updating the old one.
+		/// Looks for a record that matches product, time and city exactly, updates every match
+		/// with the row's value, and creates a record only when nothing matched.
 		/// </summary>
 		private void CreateSalesForeCastRecords(string salesForeCastEntityid, string customerName, string expressiontTime, string expressionSalesValue)
 		{
@@ -151,8 +149,8 @@ namespace CRMAnalyzerScheduler
 				if (expressionSalesValue != "")
 				{
 					// Example: "12.34567891" becomes "12.3457". The same rounded text is used in
-					// the query, the update and the create, so stored and searched values agree.
-					// An empty value skips rounding, and a later Decimal.Parse on it throws.
+					// the update and the create. An empty value skips rounding, and a later
+					// Decimal.Parse on it throws.
 					expressionSalesValue = System.Decimal.Round(System.Decimal.Parse(expressionSalesValue), 4).ToString();
 				}
 
@@ -186,7 +184,7 @@ namespace CRMAnalyzerScheduler
 
 				FilterExpression filter = new FilterExpression();
 				filter.FilterOperator = LogicalOperator.And;
-				filter.Conditions = new ConditionExpression[] { expressionName, expressionSalesValues, expressionTime, expressionCustName };
+				filter.Conditions = new ConditionExpression[] { expressionName, expressionTime, expressionCustName };
 
 				QueryExpression query = new QueryExpression();
 				query.EntityName = EntityName.new_salesforecast.ToString();
@@ -283,8 +281,8 @@ namespace CRMAnalyzerScheduler
 						if (xmlTR.Name.ToString() == "Detail")
 						{
 							// A missing attribute makes GetAttribute return null, so ToString
-							// throws. The catch below discards that one row silently and moves on
-							// to the next.
+							// throws. The catch below records the error, skips that one row and
+							// moves on to the next.
 							try
 							{
 								salesForecastID = xmlTR.GetAttribute("City_Product_Id").ToString();
@@ -297,6 +295,7 @@ namespace CRMAnalyzerScheduler
 							}
 							catch (System.Exception ex)
 							{
+								m_ErrorMessage = ex.Message;
 							}
 						}
 					}
@@ -490,8 +489,8 @@ namespace CRMAnalyzerScheduler
 						{
 							try
 							{
-								// Rows without one of the three attributes are skipped silently by
-								// the catch below.
+								// Rows without one of the three attributes are skipped by the catch
+								// below, which records the error.
 								serviceVolumeForecastID = xmlTR.GetAttribute("Service_Activity_Type").ToString();
 								serviceVolumeForecastDateTime = xmlTR.GetAttribute("Expression__TIME").ToString();
 								serviceVolumeForecastNoofActivities = xmlTR.GetAttribute("Expression_No_Of_Service_Activities").ToString();
@@ -501,6 +500,7 @@ namespace CRMAnalyzerScheduler
 							}
 							catch (System.Exception ex)
 							{
+								m_ErrorMessage = ex.Message;
 							}
 						}
 					}
@@ -709,6 +709,7 @@ namespace CRMAnalyzerScheduler
 							}
 							catch (System.Exception ex)
 							{
+								m_ErrorMessage = ex.Message;
 							}
 						}
 					}

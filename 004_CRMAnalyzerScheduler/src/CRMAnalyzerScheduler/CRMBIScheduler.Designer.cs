@@ -86,6 +86,24 @@ namespace CRMAnalyzerScheduler
         }
 
         /// <summary>
+        /// OnPause
+        /// This method is called when the service is paused; no scheduled run starts until it continues.
+        /// </summary>
+        protected override void OnPause()
+        {
+            scheduleTimer.Enabled = false;
+        }
+
+        /// <summary>
+        /// OnContinue
+        /// This method is called when the service continues after a pause.
+        /// </summary>
+        protected override void OnContinue()
+        {
+            scheduleTimer.Enabled = true;
+        }
+
+        /// <summary>
         /// scheduleTimer_Tick
         /// scheduling BI related services.
         /// </summary>
@@ -125,19 +143,25 @@ namespace CRMAnalyzerScheduler
                     bidatascheduling.ScheduleCaseVolumeForecastDataIntoCRM();
                 }
                 catch
-                {}
+                {
+                    Text += "Error populating case volume forecast data "+"\r\n";
+                }
                 try
                 {
                     bidatascheduling.ScheduleServiceVolumeForecastDataIntoCRM();
                 }
                 catch
-                { }
+                {
+                    Text += "Error populating service volume forecast data "+"\r\n";
+                }
                 try
                 {
                     bidatascheduling.ScheduleSalesForeCastDataIntoCRM();
                 }
                 catch
-                { }
+                {
+                    Text += "Error populating sales forecast data "+"\r\n";
+                }
 
                 Text += "Completed populating data from mining models into CRM database:" + DateTime.Now + "\r\n";
                 try
@@ -163,6 +187,9 @@ namespace CRMAnalyzerScheduler
                 {
                     Process ps = Process.Start(Executable);
                     ps.WaitForExit();
+                    // Security.exe exits with a failing code when it could not create the roles.
+                    if (ps.ExitCode != 0)
+                        throw new Exception("Security.exe exited with code " + ps.ExitCode);
                     Text += "Roles created in analysis service database: " + DateTime.Now + "\r\n";
                     Text += "Execution completed successsfully " + "\r\n";
                 }
