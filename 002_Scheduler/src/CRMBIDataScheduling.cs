@@ -148,11 +148,6 @@ namespace Scheduler
 					expressionSalesValue = decimal.Round(decimal.Parse(expressionSalesValue), 4).ToString();
 				}
 
-				ConditionExpression valueCondition = new ConditionExpression();
-				valueCondition.AttributeName = "new_salesforecastvalue";
-				valueCondition.Operator = ConditionOperator.Equal;
-				valueCondition.Values = new string[] { expressionSalesValue };
-
 				ConditionExpression timeCondition = new ConditionExpression();
 				timeCondition.AttributeName = "new_salesforecasttime";
 				timeCondition.Operator = ConditionOperator.Equal;

@@ -154,11 +154,6 @@ namespace CRMAnalyzerScheduler
 					expressionSalesValue = System.Decimal.Round(System.Decimal.Parse(expressionSalesValue), 4).ToString();
 				}
 
-				ConditionExpression expressionSalesValues = new ConditionExpression();
-				expressionSalesValues.AttributeName = "new_salesforecastvalue";
-				expressionSalesValues.Operator = ConditionOperator.Equal;
-				expressionSalesValues.Values = new string[] { expressionSalesValue };
-
 				ConditionExpression expressionTime = new ConditionExpression();
 				expressionTime.AttributeName = "new_salesforecasttime";
 				expressionTime.Operator = ConditionOperator.Equal;
